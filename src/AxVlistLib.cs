@@ -1,0 +1,183 @@
+namespace AxVlistLib
+{
+    using System;
+    using System.Windows.Forms;
+    using AxHost = System.Windows.Forms.AxHost;
+
+    // EVENTS FROM VLISTEvents
+    public class _DVListEvents_TitleClickEvent
+    {
+        /// <summary>
+        /// Public field rather than property, so a handler's assignment is what the forwarder reads
+        /// back.
+        /// </summary>
+        public short nColumn;
+
+        public _DVListEvents_TitleClickEvent(short nColumn)
+        {
+            this.nColumn = nColumn;
+        }
+    }
+
+    public delegate void _DVListEvents_TitleClickEventHandler(object sender, _DVListEvents_TitleClickEvent e);
+
+    public class _DVListEvents_GetDataEvent
+    {
+
+        /// <summary>
+        /// Index of the item the control is asking data for; nothing here checks its range.
+        /// </summary>
+        public int nIndex;
+
+        public _DVListEvents_GetDataEvent(int nIndex)
+        {
+            this.nIndex = nIndex;
+        }
+    }
+    public delegate void _DVListEvents_GetDataEventHandler(object sender, _DVListEvents_GetDataEvent e);
+
+    public class _DVListEvents_KeyUpEvent
+    {
+        public short keyCode;
+        public short shift;
+
+        public _DVListEvents_KeyUpEvent(short keyCode, short shift)
+        {
+            this.keyCode = keyCode;
+            this.shift = shift;
+        }
+    }
+
+    public class _DVListEvents_KeyPressEvent
+    {
+        public short keyAscii;
+
+        public _DVListEvents_KeyPressEvent(short keyAscii)
+        {
+            this.keyAscii = keyAscii;
+        }
+    }
+
+    public class _DVListEvents_KeyDownEvent
+    {
+        public short keyCode;
+        public short shift;
+
+        public _DVListEvents_KeyDownEvent(short keyCode, short shift)
+        {
+            this.keyCode = keyCode;
+            this.shift = shift;
+        }
+    }
+
+    public delegate void _DVListEvents_KeyUpEventHandler(object sender, _DVListEvents_KeyUpEvent e);
+    public delegate void _DVListEvents_KeyPressEventHandler(object sender, _DVListEvents_KeyPressEvent e);
+    public delegate void _DVListEvents_KeyDownEventHandler(object sender, _DVListEvents_KeyDownEvent e);
+
+
+
+    public delegate void _DVListEvents_MouseUpEventHandler(object sender, _DVListEvents_MouseUpEvent e);
+    public delegate void _DVListEvents_MouseDownEventHandler(object sender, _DVListEvents_MouseDownEvent e);
+    public delegate void _DVListEvents_MouseMoveEventHandler(object sender, _DVListEvents_MouseMoveEvent e);
+
+
+    /// <summary>
+    /// Receives the control's event calls and re-raises each one on the wrapper, always passing the
+    /// wrapper as sender rather than this object.
+    /// </summary>
+    public class AxctVListEventMulticaster : VlistLib._DVListEvents
+    {
+        private AxctVList parent;
+
+        /// <summary>
+        /// The wrapper must not be null, since every forwarding method dereferences it without a
+        /// check.
+        /// </summary>
+        public AxctVListEventMulticaster(AxctVList parent)
+        {
+            this.parent = parent;
+        }
+
+        public virtual void TitleClick(short nColumn)
+        {
+            _DVListEvents_TitleClickEvent e = new _DVListEvents_TitleClickEvent(nColumn);
+            parent.RaiseOnTitleClick(parent, e);
+        }
+
+        public virtual void GetData(int nIndex)
+        {
+            _DVListEvents_GetDataEvent e = new _DVListEvents_GetDataEvent(nIndex);
+            parent.RaiseOnGetData(parent, e);
+        }
+
+        /// <summary>
+        /// Carries no data, so an empty EventArgs is created for each call.
+        /// </summary>
+        public virtual void Change()
+        {
+            EventArgs e = new EventArgs();
+            parent.RaiseOnChange(parent, e);
+        }
+
+        public virtual void KeyUp(ref short keyCode, short shift)
+        {
+            _DVListEvents_KeyUpEvent e = new _DVListEvents_KeyUpEvent(keyCode, shift);
+            parent.RaiseOnKeyUpEvent(parent, e);
+            // Copying the field back through the ref parameter lets a handler change or swallow
+            // the key code before the control acts on it; shift is passed by value, so changes to
+            // e.shift never reach the control.
+            keyCode = e.keyCode;
+        }
+
+        public virtual void KeyPress(ref short keyAscii)
+        {
+            _DVListEvents_KeyPressEvent e = new _DVListEvents_KeyPressEvent(keyAscii);
+            parent.RaiseOnKeyPressEvent(parent, e);
+            // Same copy-back as KeyUp: a handler that sets e.keyAscii replaces the character the
+            // control receives.
+            keyAscii = e.keyAscii;
+        }
+
+        public virtual void KeyDown(ref short keyCode, short shift)
+        {
+            _DVListEvents_KeyDownEvent e = new _DVListEvents_KeyDownEvent(keyCode, shift);
+            parent.RaiseOnKeyDownEvent(parent, e);
+            // Same copy-back as KeyUp, so handlers can rewrite the key code on the way down as
+            // well.
+            keyCode = e.keyCode;
+        }
+
+        /// <summary>
+        /// Mouse payloads are forwarded one way only; no value is copied back to the control.
+        /// </summary>
+        public virtual void MouseUp(short button, short shift, int x, int y)
+        {
+            _DVListEvents_MouseUpEvent e = new _DVListEvents_MouseUpEvent(button, shift, x, y);
+            parent.RaiseOnMouseUpEvent(parent, e);
+        }
+
+        public virtual void MouseDown(short button, short shift, int x, int y)
+        {
+            _DVListEvents_MouseDownEvent e = new _DVListEvents_MouseDownEvent(button, shift, x, y);
+            parent.RaiseOnMouseDownEvent(parent, e);
+        }
+
+        public virtual void MouseMove(short button, short shift, int x, int y)
+        {
+            _DVListEvents_MouseMoveEvent e = new _DVListEvents_MouseMoveEvent(button, shift, x, y);
+            parent.RaiseOnMouseMoveEvent(parent, e);
+        }
+
+        public virtual void DblClick()
+        {
+            EventArgs e = new EventArgs();
+            parent.RaiseOnDblClick(parent, e);
+        }
+
+        public virtual void Click()
+        {
+            EventArgs e = new EventArgs();
+            parent.RaiseOnClickEvent(parent, e);
+        }
+    }
+}
