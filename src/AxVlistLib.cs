@@ -76,6 +76,54 @@ namespace AxVlistLib
 
 
 
+    public class _DVListEvents_MouseUpEvent
+    {
+        public short button;
+        public short shift;
+        public int x;
+        public int y;
+
+        public _DVListEvents_MouseUpEvent(short button, short shift, int x, int y)
+        {
+            this.button = button;
+            this.shift = shift;
+            this.x = x;
+            this.y = y;
+        }
+    }
+
+    public class _DVListEvents_MouseDownEvent
+    {
+        public short button;
+        public short shift;
+        public int x;
+        public int y;
+
+        public _DVListEvents_MouseDownEvent(short button, short shift, int x, int y)
+        {
+            this.button = button;
+            this.shift = shift;
+            this.x = x;
+            this.y = y;
+        }
+    }
+
+    public class _DVListEvents_MouseMoveEvent
+    {
+        public short button;
+        public short shift;
+        public int x;
+        public int y;
+
+        public _DVListEvents_MouseMoveEvent(short button, short shift, int x, int y)
+        {
+            this.button = button;
+            this.shift = shift;
+            this.x = x;
+            this.y = y;
+        }
+    }
+
     public delegate void _DVListEvents_MouseUpEventHandler(object sender, _DVListEvents_MouseUpEvent e);
     public delegate void _DVListEvents_MouseDownEventHandler(object sender, _DVListEvents_MouseDownEvent e);
     public delegate void _DVListEvents_MouseMoveEventHandler(object sender, _DVListEvents_MouseMoveEvent e);
