@@ -228,4 +228,143 @@ namespace AxVlistLib
             parent.RaiseOnClickEvent(parent, e);
         }
     }
+
+    /// <summary>
+    /// Hosts the ctVList control and raises the events that its sink forwards.
+    /// </summary>
+    public class AxctVList : AxHost
+    {
+        private AxctVListEventMulticaster eventMulticaster;
+        private AxHost.ConnectionPointCookie cookie;
+
+        /// <summary>
+        /// The class id must be that of the installed ctVList control.
+        /// </summary>
+        public AxctVList() : base("a0f5985e-8f57-4de7-af52-d34236a865e4")
+        {
+        }
+
+        public event _DVListEvents_TitleClickEventHandler TitleClick;
+        public event _DVListEvents_GetDataEventHandler GetData;
+        public event EventHandler Change;
+        public event _DVListEvents_KeyUpEventHandler KeyUpEvent;
+        public event _DVListEvents_KeyPressEventHandler KeyPressEvent;
+        public event _DVListEvents_KeyDownEventHandler KeyDownEvent;
+        public event _DVListEvents_MouseUpEventHandler MouseUpEvent;
+        public event _DVListEvents_MouseDownEventHandler MouseDownEvent;
+        public event _DVListEvents_MouseMoveEventHandler MouseMoveEvent;
+        public event EventHandler DblClick;
+        public event EventHandler ClickEvent;
+
+        protected override void CreateSink()
+        {
+            try
+            {
+                eventMulticaster = new AxctVListEventMulticaster(this);
+                cookie = new AxHost.ConnectionPointCookie(GetOcx(), eventMulticaster, typeof(VlistLib._DVListEvents));
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        protected override void DetachSink()
+        {
+            try
+            {
+                cookie.Disconnect();
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        internal void RaiseOnTitleClick(object sender, _DVListEvents_TitleClickEvent e)
+        {
+            if (TitleClick != null)
+            {
+                TitleClick(sender, e);
+            }
+        }
+
+        internal void RaiseOnGetData(object sender, _DVListEvents_GetDataEvent e)
+        {
+            if (GetData != null)
+            {
+                GetData(sender, e);
+            }
+        }
+
+        internal void RaiseOnChange(object sender, EventArgs e)
+        {
+            if (Change != null)
+            {
+                Change(sender, e);
+            }
+        }
+
+        internal void RaiseOnKeyUpEvent(object sender, _DVListEvents_KeyUpEvent e)
+        {
+            if (KeyUpEvent != null)
+            {
+                KeyUpEvent(sender, e);
+            }
+        }
+
+        internal void RaiseOnKeyPressEvent(object sender, _DVListEvents_KeyPressEvent e)
+        {
+            if (KeyPressEvent != null)
+            {
+                KeyPressEvent(sender, e);
+            }
+        }
+
+        internal void RaiseOnKeyDownEvent(object sender, _DVListEvents_KeyDownEvent e)
+        {
+            if (KeyDownEvent != null)
+            {
+                KeyDownEvent(sender, e);
+            }
+        }
+
+        internal void RaiseOnMouseUpEvent(object sender, _DVListEvents_MouseUpEvent e)
+        {
+            if (MouseUpEvent != null)
+            {
+                MouseUpEvent(sender, e);
+            }
+        }
+
+        internal void RaiseOnMouseDownEvent(object sender, _DVListEvents_MouseDownEvent e)
+        {
+            if (MouseDownEvent != null)
+            {
+                MouseDownEvent(sender, e);
+            }
+        }
+
+        internal void RaiseOnMouseMoveEvent(object sender, _DVListEvents_MouseMoveEvent e)
+        {
+            if (MouseMoveEvent != null)
+            {
+                MouseMoveEvent(sender, e);
+            }
+        }
+
+        internal void RaiseOnDblClick(object sender, EventArgs e)
+        {
+            if (DblClick != null)
+            {
+                DblClick(sender, e);
+            }
+        }
+
+        internal void RaiseOnClickEvent(object sender, EventArgs e)
+        {
+            if (ClickEvent != null)
+            {
+                ClickEvent(sender, e);
+            }
+        }
+    }
 }
