@@ -234,7 +234,6 @@ namespace AxVlistLib
     /// </summary>
     public class AxctVList : AxHost
     {
-        private AxctVListEventMulticaster eventMulticaster;
         private AxHost.ConnectionPointCookie cookie;
 
         /// <summary>
@@ -260,8 +259,7 @@ namespace AxVlistLib
         {
             try
             {
-                eventMulticaster = new AxctVListEventMulticaster(this);
-                cookie = new AxHost.ConnectionPointCookie(GetOcx(), eventMulticaster, typeof(VlistLib._DVListEvents));
+                cookie = new AxHost.ConnectionPointCookie(GetOcx(), new AxctVListEventMulticaster(this), typeof(VlistLib._DVListEvents));
             }
             catch (Exception)
             {
