@@ -2,7 +2,6 @@ namespace AxVlistLib
 {
     using System;
     using System.Windows.Forms;
-    using AxHost = System.Windows.Forms.AxHost;
 
     // EVENTS FROM VLISTEvents
     public class _DVListEvents_TitleClickEvent
