@@ -7,8 +7,8 @@ namespace AxVlistLib
     public class _DVListEvents_TitleClickEvent
     {
         /// <summary>
-        /// Public field rather than property, so a handler's assignment is what the forwarder reads
-        /// back.
+        /// Public field rather than property, as in the other payloads; the column is forwarded one
+        /// way only, so a handler's assignment never reaches the control.
         /// </summary>
         public short nColumn;
 
